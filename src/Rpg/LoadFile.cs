@@ -5,7 +5,7 @@ namespace Rpg {
 	public class LoadFile : IDisposable {
 		private MemoryStream allBytes;
 		private byte[] readBytes;
-		private bool loadFlag;
+		private volatile bool loadFlag;
 		public  bool LoadFlag { get { return loadFlag; } }
 
 		public byte[] GetBuffer() {

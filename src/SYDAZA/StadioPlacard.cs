@@ -5,19 +5,6 @@ using Sub;
 
 namespace SYDAZA
 {
-    public enum GAME_STATE
-    {
-        MAIN=1,
-        TITLE=2,
-        MISSION=3,
-        MODE_SELECT=4,
-        HISCORE=5,
-        CREDIT=6,
-        IPL=7,
-        END=8,
-        WATING=9,
-    }
-
     public enum PANEL
     {
         /// <summary>

@@ -8,9 +8,8 @@ using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.Core.Imaging;
 using Sce.PlayStation.Core.Input;
 
-using SYDAZA.Sub;
+using Sub;
 using Rpg;
-using Sce.PlayStation.HighLevel.UI;//+文字表示クラス専用
 
 namespace SYDAZA
 {
@@ -45,7 +44,7 @@ namespace SYDAZA
         /// <param name="gp">パネルグラフィック</param>
         public Mission(ref GraphicsContext gra, ref Graphic_Panel gp, ref Graphic_Collabo gc,
             ref Graphic_Retry retryG, ref Graphic_Return returnG, ref Graphic_Yes yesG, ref Graphic_No noG)
-            :base( ref gra, ref gp, ref gc, ref retryG, ref returnG, ref yesG, ref noG)
+            :base( gra, gp, gc, retryG, returnG, yesG, noG)
         {
             selectBack = new Graphic_MissionBack();
             menuBUT = new Graphic_MissionMenu();

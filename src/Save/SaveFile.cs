@@ -11,7 +11,7 @@ namespace Save
     {
         private MemoryStream allBytes;
         private byte[] writeBytes;
-        private bool writeFlag;
+        private volatile bool writeFlag;
         private int endSize;
 
         public bool WriteFlag

@@ -24,6 +24,7 @@ namespace Sub
         NEXT_TRY=16,
         NEXT_TITLE=17,
         NEXT_SELECT=18,
+        TUTORIAL=19,
     }
 
     public enum TIMER_MODE

@@ -22,7 +22,7 @@ namespace Sub
 		protected static int lengthX;
 		protected static int lengthY;
 
-		protected static DRAW_STATE dState;
+		protected DRAW_STATE dState;
 
 		protected static InputTouch touch;
 		//各パラメータ

@@ -270,9 +270,9 @@ namespace SYDAZA
                     /*コラボ演出*/
                     if (COLLABO_IN_Update())
                     {
-                        // A collabo counts as failed while CRC.Time is still under CRC.Time_Limit.
+                        // A collabo counts as a success while CRC.Time is still under CRC.Time_Limit.
                         dState = (CRC.Time < CRC.Time_Limit) ? 
-                            DRAW_STATE.COLLABO_BAD : DRAW_STATE.COLLABO_SUCC;
+                            DRAW_STATE.COLLABO_SUCC : DRAW_STATE.COLLABO_BAD;
                     }
 
                     COLLABO_IN_Render();

@@ -222,9 +222,9 @@ namespace Sub
 				break;
 			case DRAW_STATE.COLLABO_IN:
 				// COLLABO_IN_Update returns true either when the time limit is hit (Time ==
-				// Time_Limit, leading to COLLABO_SUCC) or earlier when CRC.Input returns true
-				// (Time < Time_Limit, leading to COLLABO_BAD).
-				if(COLLABO_IN_Update() == true) dState = CRC.Time < CRC.Time_Limit ? DRAW_STATE.COLLABO_BAD : DRAW_STATE.COLLABO_SUCC;
+				// Time_Limit, leading to COLLABO_BAD) or earlier when CRC.Input returns true
+				// (Time < Time_Limit, leading to COLLABO_SUCC).
+				if(COLLABO_IN_Update() == true) dState = CRC.Time < CRC.Time_Limit ? DRAW_STATE.COLLABO_SUCC : DRAW_STATE.COLLABO_BAD;
 				if(COLLABO_IN_Render() == true) retval = 12;
 				break;
 			case DRAW_STATE.COLLABO_BAD:

@@ -163,6 +163,16 @@ namespace SYDAZA.Tests
             return game;
         }
 
+        /// <summary>
+        /// Polls a save file's LoadData until it reports loaded, then once more, as the loading
+        /// chains do on later frames: LoadFlag can turn true between its check and its return.
+        /// </summary>
+        protected static void Load(Func<bool> loadData)
+        {
+            while (!loadData()) { }
+            loadData();
+        }
+
         protected static byte[] Int32s(params int[] values)
         {
             byte[] bytes = new byte[values.Length * 4];

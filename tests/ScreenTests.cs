@@ -69,7 +69,7 @@ namespace SYDAZA.Tests
         {
             File.WriteAllBytes(Path.Combine(Documents, "highScore.bin"), Int32s(90000, 7000, 5000, 3000, 1000, 500, 20));
             SaveHighScore2 scores = new SaveHighScore2();
-            while (!scores.LoadData()) { }
+            Load(scores.LoadData);
             Assert.Equal(new[] { 90000, 7000, 5000, 3000, 1000, 500, 20 },
                 new[] { scores.Score(0), scores.Score(1), scores.Score(2), scores.Score(3), scores.Score(4), scores.Score(5), scores.Score(6) });
 

@@ -8,111 +8,108 @@ namespace Sce.PlayStation.Core.Audio
 	public enum BgmStatus { Stopped, Playing, Paused }
 	public enum SoundStatus { Stopped, Playing }
 
-	public class Bgm : IDisposable
+	// What Bgm and Sound share: the file is read when it is opened, so a missing one fails.
+	public abstract class AudioFile : IDisposable
 	{
-		private readonly string file;
+		protected readonly string file;
 
-		public Bgm(string filename)
+		protected AudioFile(string filename)
 		{
 			File.ReadAllBytes(filename);
 			file = filename;
+		}
+
+		public void Dispose()
+		{
+		}
+	}
+
+	// What BgmPlayer and SoundPlayer share.
+	public abstract class AudioPlayer : IDisposable
+	{
+		private readonly string line;
+
+		protected AudioPlayer(string kind, string filename)
+		{
+			line = kind + ": play " + filename;
+		}
+
+		public float Volume { get; set; }
+		public bool Loop { get; set; }
+		public float PlaybackRate { get; set; }
+
+		// Stopped 0, Playing 1, Paused 2, as both status enums number them.
+		protected int state;
+
+		public void Play()
+		{
+			state = 1;
+			Console.Error.WriteLine(line);
+		}
+
+		public void Stop()
+		{
+			state = 0;
+		}
+
+		public void Dispose()
+		{
+			state = 0;
+		}
+	}
+
+	public class Bgm : AudioFile
+	{
+		public Bgm(string filename) : base(filename)
+		{
 		}
 
 		public BgmPlayer CreatePlayer()
 		{
 			return new BgmPlayer(file);
 		}
-
-		public void Dispose()
-		{
-		}
 	}
 
-	public class BgmPlayer : IDisposable
+	public class BgmPlayer : AudioPlayer
 	{
-		private readonly string file;
-
-		internal BgmPlayer(string filename)
+		internal BgmPlayer(string filename) : base("bgm", filename)
 		{
-			file = filename;
 		}
 
-		public BgmStatus Status { get; private set; }
-		public float Volume { get; set; }
-		public bool Loop { get; set; }
-		public float PlaybackRate { get; set; }
-
-		public void Play()
+		public BgmStatus Status
 		{
-			Status = BgmStatus.Playing;
-			Console.Error.WriteLine("bgm: play " + file);
+			get { return (BgmStatus)state; }
 		}
 
 		public void Pause()
 		{
-			Status = BgmStatus.Paused;
-		}
-
-		public void Stop()
-		{
-			Status = BgmStatus.Stopped;
-		}
-
-		public void Dispose()
-		{
-			Status = BgmStatus.Stopped;
+			state = 2;
 		}
 	}
 
-	public class Sound : IDisposable
+	public class Sound : AudioFile
 	{
-		private readonly string file;
-
-		public Sound(string filename)
+		public Sound(string filename) : base(filename)
 		{
-			File.ReadAllBytes(filename);
-			file = filename;
 		}
 
 		public SoundPlayer CreatePlayer()
 		{
 			return new SoundPlayer(file);
 		}
-
-		public void Dispose()
-		{
-		}
 	}
 
-	public class SoundPlayer : IDisposable
+	public class SoundPlayer : AudioPlayer
 	{
-		private readonly string file;
-
-		internal SoundPlayer(string filename)
+		internal SoundPlayer(string filename) : base("se", filename)
 		{
-			file = filename;
 		}
 
-		public SoundStatus Status { get; private set; }
-		public float Volume { get; set; }
-		public bool Loop { get; set; }
-		public float PlaybackRate { get; set; }
+		public SoundStatus Status
+		{
+			get { return (SoundStatus)state; }
+		}
+
 		public float Pan { get; set; }
-
-		public void Play()
-		{
-			Status = SoundStatus.Playing;
-			Console.Error.WriteLine("se: play " + file);
-		}
-
-		public void Stop()
-		{
-			Status = SoundStatus.Stopped;
-		}
-
-		public void Dispose()
-		{
-			Status = SoundStatus.Stopped;
-		}
 	}
 }

@@ -7,11 +7,11 @@ using Sce.PlayStation.Core.Imaging;
 
 namespace Sce.PlayStation.Core.Graphics
 {
-	public enum PixelFormat { None, Rgba, Depth16 }
-	public enum PixelBufferOption { None, Renderable }
+	public enum PixelFormat { Rgba, Depth16 }
+	public enum PixelBufferOption { Renderable }
 	public enum MultiSampleMode { None }
-	public enum TextureFilterMode { Nearest, Linear }
-	public enum TextureWrapMode { ClampToEdge, Repeat }
+	public enum TextureFilterMode { Linear }
+	public enum TextureWrapMode { ClampToEdge }
 	public enum BlendFuncMode { Add }
 	public enum BlendFuncFactor { SrcAlpha, OneMinusSrcAlpha }
 	public enum CullFaceMode { Back }

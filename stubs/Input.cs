@@ -8,7 +8,7 @@ using System.Threading;
 
 namespace Sce.PlayStation.Core.Input
 {
-	public enum TouchStatus { None, Down, Up, Move, Canceled }
+	public enum TouchStatus { Down, Up, Move }
 
 	public struct TouchData
 	{

@@ -85,6 +85,8 @@ namespace SYDAZA
                     //モード情報ロード
                     if (!clearData.LoadData())
                         break;
+                    if (!saveCollabo.LoadData())
+                        break;
 
                     //画像ロード
                     if (!time.Load(false))
@@ -406,6 +408,7 @@ namespace SYDAZA
                         clearData.SaveData();
                         stopwatch.Stop();
                         stopwatch.Reset();
+                        saveCollabo.Count(MazeCounts());
                         saveCollabo.SaveCollabo();
                         clearData.SaveData();
                         retMode = 14;

@@ -269,6 +269,7 @@ namespace Sub
 					// NEXT_TRY and NEXT_TITLE then wait on SaveEndChack before moving the files.
 					saveHigh.Update(score.Score);
 					saveHigh.SaveScore();
+					saveCollabo.Count(MazeCounts());
 					saveCollabo.SaveCollabo();
 					retval = 14;
 				}else if(ret==2){
@@ -276,6 +277,7 @@ namespace Sub
 					dState = DRAW_STATE.NEXT_TITLE;
 					saveHigh.Update(score.Score);
 					saveHigh.SaveScore();
+					saveCollabo.Count(MazeCounts());
 					saveCollabo.SaveCollabo();
 				}
 				RESULT_Render();
@@ -549,6 +551,13 @@ namespace Sub
 			CRC.MatchClear(ref field);
 			CRC.BaseClear(ref field);
 			se = 6;
+		}
+
+		// The game's collabo successes, one entry per Collabo_Pattern.
+		protected int[] MazeCounts() {
+			int[] counts = new int[8];
+			for(int i = 0; i < counts.GetLength(0); i++) counts[i] = score.Maze((Collabo_Pattern)i);
+			return counts;
 		}
 
 		public int COLLABO_ANIMA_Update() {

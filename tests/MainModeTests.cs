@@ -78,9 +78,11 @@ namespace SYDAZA.Tests
         public void TimeOverLeadsToTheResultWhoseReturnSavesTheScoreInRank()
         {
             File.WriteAllBytes(Path.Combine(Documents, "highScore.bin"), Int32s(9000, 7000, 5000, 3000, 1000, 500, 100));
+            File.WriteAllBytes(Path.Combine(Documents, "collaboCount.bin"), Int32s(1, 2, 3, 4, 5, 6, 7, 8));
             using (MainGame game = Play(7, 5, -1))
             {
                 game.Score.ScoreUp(4000);
+                game.Score.MazeUp(Collabo_Pattern.RabbitSheep);   // as a collabo success does
                 game.Timer.Elapse = game.Timer.Limit;
                 int se;
                 Frame(game.Frame, out se);
@@ -93,6 +95,7 @@ namespace SYDAZA.Tests
                 Run(game.Frame, ret => ret == 1);
             }
             Assert.Equal(Int32s(9000, 7000, 5000, 4000, 3000, 1000, 500), File.ReadAllBytes("/Documents/highScore.bin"));
+            Assert.Equal(Int32s(1, 3, 3, 4, 5, 6, 7, 8), File.ReadAllBytes("/Documents/collaboCount.bin"));
         }
 
         [Fact]

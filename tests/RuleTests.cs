@@ -59,6 +59,38 @@ namespace SYDAZA.Tests
             counts.FileMove();
             Assert.Equal(Int32s(1, 2, 3, 4, 5, 6, 7, 301), File.ReadAllBytes("/Documents/collaboCount.bin"));
         }
+
+        [Fact]
+        public void FilesSaveAndLoadAsExactlyTheirBytes()
+        {
+            byte[] data = Int32s(7, 6, 5);
+            Save.SaveFile save = new Save.SaveFile("/Documents/bytes.bin", data);
+            while (!save.WriteFlag) { }
+            Assert.Equal(data, save.GetBuffer());
+            Rpg.LoadFile load = new Rpg.LoadFile("/Documents/bytes.bin");
+            while (!load.LoadFlag) { }
+            Assert.Equal(data, load.GetBuffer());
+        }
+
+        [Fact]
+        public void ALoadDisposedWhileReadingStopsAndClosesTheFile()
+        {
+            File.WriteAllBytes("/Documents/big.bin", new byte[4 << 20]);
+            new Rpg.LoadFile("/Documents/big.bin").Dispose();
+            // Once the read's stream is closed, the file can be opened for sole use.
+            for (int tries = 1; ; tries++)
+            {
+                try
+                {
+                    using (new FileStream("/Documents/big.bin", FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+                        break;
+                }
+                catch (IOException) when (tries < 100)
+                {
+                    System.Threading.Thread.Sleep(20);
+                }
+            }
+        }
     }
 
     public class CollaboRuleTests : Host

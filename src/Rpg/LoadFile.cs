@@ -9,8 +9,8 @@ namespace Rpg {
 		public  bool LoadFlag { get { return loadFlag; } }
 
 		public byte[] GetBuffer() {
-			// GetBuffer returns the whole backing array, which can be longer than the data read.
-			return allBytes.GetBuffer();
+			// Only the bytes read, not the stream's whole backing array.
+			return allBytes.ToArray();
 		}
 		public LoadFile(string fileName) {
 			loadFlag = false;
@@ -25,23 +25,30 @@ namespace Rpg {
 		{
 			FileStream fs = (FileStream)ar.AsyncState;
 
-			int readByte = fs.EndRead(ar);
+			int readByte;
+			try { readByte = fs.EndRead(ar); }
+			catch { fs.Close(); throw; }
 
-			if (readByte > 0) {
-				allBytes.Write(readBytes, 0, readByte);
-				fs.BeginRead(readBytes, 0, readBytes.Length, new AsyncCallback(this.ReadBytesCallback), fs);
-			} else {
-				fs.Close();
-				// Set only after the stream is closed, so LoadFlag true means all bytes are in
-				// allBytes.
-				loadFlag = true;
+			// Dispose may run meanwhile: after it, reading stops and the stream is closed.
+			lock (this) {
+				if (readByte > 0 && allBytes != null) {
+					allBytes.Write(readBytes, 0, readByte);
+					fs.BeginRead(readBytes, 0, readBytes.Length, new AsyncCallback(this.ReadBytesCallback), fs);
+				} else {
+					fs.Close();
+					// Set only after the stream is closed, so LoadFlag true means all bytes are in
+					// allBytes.
+					loadFlag = true;
+				}
 			}
 		}
 
 		public void Dispose() {
-			allBytes.Dispose();
-			allBytes = null;
-			readBytes = null;
+			lock (this) {
+				allBytes.Dispose();
+				allBytes = null;
+				readBytes = null;
+			}
 		}
 	}
 }

@@ -38,7 +38,8 @@ namespace Save
             this.writeFlag = false;
 
             this.New_writeBytes(datas);
-            this.allBytes = new MemoryStream(datas);
+            // Publicly visible, so GetBuffer can hand out the data.
+            this.allBytes = new MemoryStream(datas, 0, datas.Length, true, true);
             this.endSize = 0;
 
             // FileMode.Create truncates any existing file of that name.

@@ -199,7 +199,7 @@ namespace SYDAZA.Tests
             Assert.Equal(3, tension.Tension);
             Assert.True(tension.Update(510000));
             Assert.Equal(new[] { 17, 340 }, new[] { tension.Tension, tension.Mass });
-            tension.Update(540000);
+            Assert.False(tension.Update(540000));
             Assert.Equal(17, tension.Tension);
         }
 

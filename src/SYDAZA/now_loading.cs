@@ -823,14 +823,14 @@ namespace SYDAZA
             {
                 if (score >= border[i])
                 {
-                    num = i + 1;
+                    // border[17] gives the top level, 17, as border[16] does, so mass[tension]
+                    // stays in range and the level does not change again.
+                    num = (i + 1 < STEP) ? i + 1 : STEP - 1;
                     break;
                 }
             }
             if (tension != num)
             {
-                // A match on border[17] yields 18. That value is not stored, so tension stays at
-                // most 17 and mass[tension] stays in range.
                 tension = (num < STEP) ? num : tension;
                 return true;
             }

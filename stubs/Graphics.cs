@@ -16,7 +16,7 @@ namespace Sce.PlayStation.Core.Graphics
 	public enum BlendFuncFactor { SrcAlpha, OneMinusSrcAlpha }
 	public enum CullFaceMode { Back }
 	public enum CullFaceDirection { Ccw }
-	public enum DepthFuncMode { GEqual }
+	public enum DepthFuncMode { LEqual }
 	public enum EnableMode { DepthTest, CullFace, Blend }
 
 	public class RenderTarget

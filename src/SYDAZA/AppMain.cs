@@ -492,7 +492,7 @@ namespace SYDAZA
             graphics.SetCullFace(CullFaceMode.Back, CullFaceDirection.Ccw);
 
             // 深度テスト
-            graphics.SetDepthFunc(DepthFuncMode.GEqual, true);
+            graphics.SetDepthFunc(DepthFuncMode.LEqual, true);
 
             // 深度テスト設定（深度バッファの有効化）
             graphics.Enable(EnableMode.DepthTest);

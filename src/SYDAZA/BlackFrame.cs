@@ -14,13 +14,13 @@ namespace SYDAZA
         public static void FrameDraw()
         {
             //Bottom
-            Draw2D.FillRect(0xFFFFFF, 0, Height, Draw2D.Width * 2, Draw2D.Height);
+            Draw2D.FillRect(0xFF000000, 0, Height, Draw2D.Width * 2, Draw2D.Height);
             //Right
-            Draw2D.FillRect(0xFFFFFF, Wide, -Draw2D.Height, Draw2D.Width, Draw2D.Height + Height);
+            Draw2D.FillRect(0xFF000000, Wide, -Draw2D.Height, Draw2D.Width, Draw2D.Height + Height);
             //Top
-            Draw2D.FillRect(0xFFFFFF, -Draw2D.Width, -Draw2D.Height, Draw2D.Width + Wide, Draw2D.Height);
+            Draw2D.FillRect(0xFF000000, -Draw2D.Width, -Draw2D.Height, Draw2D.Width + Wide, Draw2D.Height);
             //Left
-            Draw2D.FillRect(0xFFFFFF, -Draw2D.Width, 0, Draw2D.Width, Draw2D.Height + Height);
+            Draw2D.FillRect(0xFF000000, -Draw2D.Width, 0, Draw2D.Width, Draw2D.Height + Height);
 
         }
 

@@ -44,8 +44,8 @@ namespace Sub
 
             sprite = new Sample.SampleSprite(t, 150f, 150f);
 
+            // t stays alive: the sprite draws with it.
             tmp.Dispose();
-            t.Dispose();
         }
 
         #region プロパティ

@@ -248,6 +248,7 @@ namespace SYDAZA
     {
       player[OPTION + index].Dispose();
       player[OPTION + index] = null;
+      sound[OPTION + index].Dispose();
     }
 
 

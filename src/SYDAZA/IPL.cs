@@ -32,6 +32,7 @@ namespace SYDAZA
             LoadFile sp = new LoadFile("/Application/graphics/title/symbol.png");
             while (!sp.LoadFlag) ;
             this.stadioSymbol.Set(new Texture2D(sp.GetBuffer(), false));
+            sp.Dispose();
 
             alpha = 0xFF;
             wait = 0;

@@ -170,9 +170,11 @@ namespace SYDAZA
     public void Dispose()
     {
       back.Dispose();
+      gra_number.Dispose();
       scoreDate.Dispose();
 
       back = null;
+      gra_number = null;
       scoreDate = null;
     }
   }

@@ -34,6 +34,7 @@ namespace SYDAZA
             if (this.saveFin)
             {
                 this.saveFin = false;
+                if (this.save != null) this.save.Dispose();
                 this.save = new Save.SaveFile(this.TEMP_file, bs);
             }
         }

@@ -490,6 +490,7 @@ namespace SYDAZA
             strPlay.Dispose();
             strRetry.Dispose();
             gotoTitle.Dispose();
+            pauseBack.Dispose();
             mesBox.Dispose();
             clockIco.Dispose();
             plus.Dispose();
@@ -509,6 +510,7 @@ namespace SYDAZA
             strPlay = null;
             strRetry = null;
             gotoTitle = null;
+            pauseBack = null;
             mesBox = null;
             clockIco = null;
             plus = null;

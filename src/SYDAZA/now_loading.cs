@@ -371,6 +371,8 @@ namespace SYDAZA
 			sprTelop.Set(new Texture2D(telop.GetBuffer(), false));
 			sprBubble = new Sub.SpriteSet();
 			sprBubble.Set(new Texture2D(bubble.GetBuffer(), false));
+			telop.Dispose();
+			bubble.Dispose();
             
 			Init();
 		}

@@ -345,6 +345,7 @@ namespace Sub
 			strPlay.Dispose();
 			strRetry.Dispose();
 			gotoTitle.Dispose();
+			pauseBack.Dispose();
 			mesBox.Dispose();
 			clockIco.Dispose();
 			plus.Dispose();
@@ -363,6 +364,7 @@ namespace Sub
 			strPlay=null;
 			strRetry=null;
 			gotoTitle=null;
+			pauseBack=null;
 			mesBox=null;
 			clockIco=null;
 			plus=null;

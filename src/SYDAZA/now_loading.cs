@@ -833,7 +833,7 @@ namespace SYDAZA
             }
             if (tension != num)
             {
-                tension = (num < STEP) ? num : tension;
+                tension = num;
                 return true;
             }
             else

@@ -96,8 +96,7 @@ namespace SYDAZA
         public bool ClearFrag(int index)
         {
             // No range check: indexes outside 0 to 4 throw.
-            bool h = clear[index];
-            return h;
+            return clear[index];
         }
 
         /// <summary>

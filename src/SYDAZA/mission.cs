@@ -670,10 +670,7 @@ namespace SYDAZA
             touch.AllClear();
             mission = 0;//チュートリアルに移行する可能性があるのでここで
 
-            bool ret = false;
-            ret = clearGra.Anime();
-
-            return ret;
+            return clearGra.Anime();
         }
 
         /* チュートリアル更新 */

@@ -91,7 +91,6 @@ namespace SYDAZA
             flag = false;
             swingNumber = 0;
             swingX = 0;
-            swingX = 0;    
 		}
 
 		public bool Load(bool mode)
@@ -393,8 +392,8 @@ namespace SYDAZA
 			
 			// Offsets by half the width and height lost to scaling. For example, a 128-wide bubble
 			// at size 0.75 shifts X by 16.
-			pos.X = X + (int)((float)sprBubble.Width * (1.0f - size)/2.0f);
-			pos.Y = Y + (int)((float)sprBubble.Height * (1.0f - size)/2.0f);
+			pos.X = X + (int)(sprBubble.Width * (1.0f - size)/2.0f);
+			pos.Y = Y + (int)(sprBubble.Height * (1.0f - size)/2.0f);
 		}
 		
 		public void Render()

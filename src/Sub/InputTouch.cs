@@ -24,7 +24,7 @@ namespace Sub
 		public void	Update()
 		{
 			System.Collections.Generic.List<TouchData>	touchData1;
-			touchData1 = Touch.GetData( (int)0 );
+			touchData1 = Touch.GetData( 0 );
 			// Only the first touch point is read; extra fingers are ignored. Count rises each
 			// frame while any touch is reported and returns to zero on the first empty frame.
 			if ( 0 < touchData1.Count ) {

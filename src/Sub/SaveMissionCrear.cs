@@ -82,9 +82,7 @@ namespace Sub
 
     public bool ClearFrag( int index )
     {
-      bool frag = clear[index];
-
-      return frag;
+      return clear[index];
     }
 
 

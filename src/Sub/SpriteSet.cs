@@ -74,13 +74,13 @@ namespace Sub
         /// </summary>
         public int ScaleX
         {
-            set { sprite.ScaleX = (float)value / 100f; }
+            set { sprite.ScaleX = value / 100f; }
             get { return (int)(sprite.ScaleX * 100f); }
         }
 
         public int ScaleY
         {
-            set { sprite.ScaleY = (float)value / 100f; }
+            set { sprite.ScaleY = value / 100f; }
             get { return (int)(sprite.ScaleY * 100f); }
         }
 
@@ -98,12 +98,12 @@ namespace Sub
 
         public int Width
         {
-            get { Texture2D texture = sprite.Texture; return texture.Width; }
+            get { return sprite.Texture.Width; }
         }
 
         public int Height
         {
-            get { Texture2D texture = sprite.Texture; return texture.Height; }
+            get { return sprite.Texture.Height; }
         }
 
         #endregion

@@ -377,8 +377,7 @@ namespace Sub
 		}
 
 		public bool START_Update(){
-			bool retval = startGra.Anime();
-			return retval;
+			return startGra.Anime();
 		}
 		public void GAME_Update() {
 			// Plays sound 26 when the score counter's swing value hits 1 modulo SE_SPAN (8), i.e.
@@ -989,8 +988,7 @@ namespace Sub
 			for(int i=0; i<lengthY; i++) {
 				ran = new Random(seed);
 				for(int j=0; j<lengthX; j++) {
-					int type = ran.Next(pat);
-					field[j,i].type = (SYDAZA.PANEL)type;
+					field[j,i].type = (SYDAZA.PANEL)ran.Next(pat);
 				}
 				seed = (seed * 7) % 2000;
 			}
@@ -1253,11 +1251,10 @@ namespace Sub
 				for(int i=0; i<lengthX; i++) {
 					if(field[i,j].draw == false && field[i,j].clear == true) {
 						retval = false;
-						var tmp = ran.Next(pat);
-						field[i,j].type = (SYDAZA.PANEL)tmp;
+						field[i,j].type = (SYDAZA.PANEL)ran.Next(pat);
 						// New panels start k columns to the left, where k is the number refilled
 						// in this row. They slide in behind the shifted panels.
-						field[i,j].posX = (int)k*-80;
+						field[i,j].posX = k*-80;
 						field[i,j].clear = false;
 						field[i,j].scale = 100;
 						field[i,j].draw=true;
@@ -1278,8 +1275,8 @@ namespace Sub
 			   && touch.PosFirstY < 80*lengthY+field_posY
 			   && touch.Count == 1) {
 				retval = true;
-				x = (int)(touch.PosFirstX-field_posX)/80;
-				y = (int)(touch.PosFirstY-field_posY)/80;
+				x = (touch.PosFirstX-field_posX)/80;
+				y = (touch.PosFirstY-field_posY)/80;
 			}
 			return retval;
 		}

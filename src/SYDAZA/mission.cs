@@ -200,8 +200,8 @@ namespace SYDAZA
 
                     //変数初期化
                     CRC.init(true);//ゲーム制御クラス初期化
-                    lengthX = 8;//フィールドサイズ
-                    lengthY = 6;
+                    lengthX = MaxLengthX;//フィールドサイズ
+                    lengthY = MaxLengthY;
                     startGra.init();//スタート演出初期化
 
                     clearGra.init();
@@ -803,7 +803,7 @@ namespace SYDAZA
 
             // Draw order sets layering: the field, bar and timer come first, mainBack goes over
             // them, and the numbers and overlay come last so they stay on top.
-            FieldRender(160, 32);
+            FieldRender(field_posX, field_posY);
 
             Rpg.Draw2D.FillRect(0xff9fa5b9, 71, 280, 56, 230);//アメバー
 
@@ -827,7 +827,7 @@ namespace SYDAZA
             graphics.Clear();
             Rpg.Draw2D.AutoClearTexts();//新
 
-            FieldRender(160, 32);
+            FieldRender(field_posX, field_posY);
 
             Rpg.Draw2D.FillRect(0xff9fa5b9, 71, 280, 56, 230);//アメバー
 

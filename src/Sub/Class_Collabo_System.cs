@@ -77,7 +77,7 @@ namespace Sub
             level = 1;
             base_type = PANEL.SPACE;
             match_type = PANEL.SPACE;
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < Collabo_Rates; i++)
             {
                 base_pos[i].X = -1;
                 base_pos[i].Y = -1;
@@ -154,7 +154,7 @@ namespace Sub
                     }
                 }
             }
-            flag = (match_cnt == 4 ? true : false);
+            flag = (match_cnt == Collabo_Rates ? true : false);
             return flag;
         }
 
@@ -332,7 +332,7 @@ namespace Sub
         public void LevelUp()
         {
             // Capped at MAX_level, which is 9.
-            level += (level < 9 ? 1 : 0);
+            level += (level < MAX_level ? 1 : 0);
         }
         public int Combo
         {

@@ -37,8 +37,8 @@ namespace Sub
 					) {
 				    // Touch coordinates run from -0.5 to 0.5; adding 0.5 and scaling maps them to
 				    // a 960x544 screen, e.g. X 0.0 gives 480.
-				    pos.X = (int)( ( touchData1[ 0 ].X + 0.5f ) * 960 );
-				    pos.Y = (int)( ( touchData1[ 0 ].Y + 0.5f ) * 544 );
+				    pos.X = (int)( ( touchData1[ 0 ].X + 0.5f ) * SYDAZA.AppMain.OffscreenWidth );
+				    pos.Y = (int)( ( touchData1[ 0 ].Y + 0.5f ) * SYDAZA.AppMain.OffscreenHeight );
 					// 押したとき
 					if ( touchData1[ 0 ].Status == TouchStatus.Down ) {
 					    first.X = pos.X;

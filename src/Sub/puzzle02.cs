@@ -180,8 +180,8 @@ namespace Sub
 				// starts at the same difficulty as the first game.
 				gameTens=new SYDAZA.GameTension();
 				CRC.init(true);
-				lengthX = 8;
-				lengthY = 6;
+				lengthX = MaxLengthX;
+				lengthY = MaxLengthY;
 				startGra.init();
 				overGra.init();
 				// Must follow setting lengthX/lengthY, because FieldSet sizes its loops and places

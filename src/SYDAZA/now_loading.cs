@@ -416,7 +416,7 @@ namespace SYDAZA
 	}
 	 
 	/// <summary>
-	/// Same letter animation as Graphic_Start, but with five cells. Draw_GameStart reuses cell 4
+	/// Same letter animation as Graphic_Start, but with five cells. Draw_GameOver reuses cell 4
 	/// for letters 1, 4 and 6.
 	/// </summary>
 	public class Graphic_GameOver : IDisposable
@@ -489,7 +489,7 @@ namespace SYDAZA
 			spSet[index].Draw(x, y, ang);
 		}
 		
-		public void Draw_GameStart()
+		public void Draw_GameOver()
 		{
 			Draw(0, moji[0].X, moji[0].Y, angle + 270);
 			Draw(4, moji[1].X, moji[1].Y, angle + 270);

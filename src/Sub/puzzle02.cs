@@ -962,7 +962,7 @@ namespace Sub
 			num1to9.Draw(CRC.Level, 54, 58);
 			num0to9.SwingNumberSet(score.Score);
 			num0to9.DrawSwing(875, 50);
-			overGra.Draw_GameStart();
+			overGra.Draw_GameOver();
 			SYDAZA.AppMain.Deb (this.dState.ToString ());
 			graphics.SwapBuffers();
 		}

@@ -344,23 +344,23 @@ namespace Sub
         {
             // This only ever sets black, so panels darkened here stay dark until something else
             // clears the flag.
-            for (int y = 0; y < lengthX; y++)
+            for (int x = 0; x < lengthX; x++)
             {
-                for (int x = 0; x < lengthY; x++)
-                    if (!MatchChack(field[y, x].type)) field[y, x].black = true;
+                for (int y = 0; y < lengthY; y++)
+                    if (!MatchChack(field[x, y].type)) field[x, y].black = true;
             }
         }
 
         public void FieldBlack_Match(ref PazzlePanel[,] field, int lengthX, int lengthY)
         {
-            for (int y = 0; y < lengthX; y++)
+            for (int x = 0; x < lengthX; x++)
             {
-                for (int x = 0; x < lengthY; x++)
+                for (int y = 0; y < lengthY; y++)
                 {
                     // Brightens every panel of the chosen match type again.
-                    if (field[y, x].type == match_type && match_type != PANEL.SPACE)
+                    if (field[x, y].type == match_type && match_type != PANEL.SPACE)
                     {
-                        field[y, x].black = false;
+                        field[x, y].black = false;
                     }
                 }
             }

@@ -609,20 +609,20 @@ namespace SYDAZA
                 {
                         // Sound 26 goes to option channel 0 and sound 2 to option channel 1, so
                         // they can play alongside the normal channel without replacing it.
-                        AppMain.SE_manag.OptionSetup(sePlay % AppMain.SE_manag.Truck, 0);
+                        AppMain.SE_manag.OptionSetup(sePlay % AppMain.SE_manag.Track, 0);
                     
                 }
                 else if (sePlay == 2)
                 {
                     
-                        AppMain.SE_manag.OptionSetup(sePlay % AppMain.SE_manag.Truck, 1);
+                        AppMain.SE_manag.OptionSetup(sePlay % AppMain.SE_manag.Track, 1);
                     
                 }
                 else
                  {
-                    // The number picks a slot modulo Truck; for example, with Truck at 8, sound 13
+                    // The number picks a slot modulo Track; for example, with Track at 8, sound 13
                     // uses slot 5.
-                    AppMain.SE_manag.Setup(sePlay % AppMain.SE_manag.Truck);
+                    AppMain.SE_manag.Setup(sePlay % AppMain.SE_manag.Track);
                  }
                 // Values without a case here are still set up and still advance Marker, but
                 // nothing is played.

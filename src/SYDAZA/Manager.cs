@@ -12,7 +12,7 @@ namespace SYDAZA
   /// </summary>
   public class BgmManager
   {
-    const string PASS = "/Application/sound/";
+    const string PATH = "/Application/sound/";
 
     BgmPlayer player;
     Bgm bgm;
@@ -42,7 +42,7 @@ namespace SYDAZA
 
       if ( index >= 0 && index < bgmList.GetLength( 0 ) )
       {
-        string path = PASS + bgmList[index];
+        string path = PATH + bgmList[index];
 
         bgm = new Bgm( path );
 
@@ -105,19 +105,19 @@ namespace SYDAZA
   /// </summary>
   public class SEManager
   {
-    const string PASS = "/Application/sound/SE/";
+    const string PATH = "/Application/sound/SE/";
 
     const int CHANNEL = 5;
     const int OPTION = 3;
 
-    const int TRUCK = 21;
+    const int TRACK = 21;
 
     SoundPlayer[] player;
     Sound[] sound;
 
     string[] soundList;
 
-    int[] playTruck;
+    int[] playTrack;
 
     // カウンター
     int marker;
@@ -126,11 +126,11 @@ namespace SYDAZA
     {
       player = new SoundPlayer[CHANNEL];
       sound = new Sound[CHANNEL];
-      playTruck = new int[CHANNEL];
+      playTrack = new int[CHANNEL];
 
       marker = 0;
 
-      soundList = new string[TRUCK];
+      soundList = new string[TRACK];
 
       soundList[0] = "se_01.wav";
       soundList[1] = "se_02.wav";
@@ -166,13 +166,13 @@ namespace SYDAZA
 
       if ( index >= 0 && index < soundList.GetLength( 0 ) )
       {
-        string path = PASS + soundList[index];
+        string path = PATH + soundList[index];
 
         sound[marker] = new Sound( path );
 
         player[marker] = sound[marker].CreatePlayer();
 
-        playTruck[marker] = index;
+        playTrack[marker] = index;
       }
     }
 
@@ -233,14 +233,14 @@ namespace SYDAZA
     {
       if ( player[OPTION + target] == null )
       {
-        string path = PASS + soundList[index];
+        string path = PATH + soundList[index];
 
         sound[OPTION + target] = new Sound( path );
 
         player[OPTION + target] = 
           sound[OPTION + target].CreatePlayer();
 
-        playTruck[OPTION + target] = index;
+        playTrack[OPTION + target] = index;
       }
     }
 
@@ -301,14 +301,14 @@ namespace SYDAZA
       for ( int i = 0; i < CHANNEL; i++ )
       {
         if ( player[i] != null )
-          if ( playTruck[i] != 0 )
+          if ( playTrack[i] != 0 )
             player[i].Stop();
       }
     }
 
-    public int Truck
+    public int Track
     {
-      get { return TRUCK; }
+      get { return TRACK; }
     }
   }
 }

@@ -258,8 +258,8 @@ namespace SYDAZA
                     if (GAME_MOTION_Update())
                     {
                         // The &= evaluates both sides, so FieldNewPanel runs every frame even when
-                        // FieldFool returns false. Play resumes only when both report true.
-                        bool flag = FieldFool();//フィールドを満杯確認をする 引数:パズルフィールド配列添字
+                        // FieldFall returns false. Play resumes only when both report true.
+                        bool flag = FieldFall();//フィールドを満杯確認をする 引数:パズルフィールド配列添字
                         flag &= FieldNewPanel();//新パネルを出す
                         if (flag)
                             dState = DRAW_STATE.GAME;

@@ -214,9 +214,9 @@ namespace Sub
 					// &= evaluates both calls, so new panels are generated in the same frame
 					// panels are dropped. The state returns to GAME only once both report nothing
 					// left to do.
-					bool fool = FieldFool();
-					fool &= FieldNewPanel();
-					if(fool==true) dState = DRAW_STATE.GAME;
+					bool done = FieldFall();
+					done &= FieldNewPanel();
+					if(done==true) dState = DRAW_STATE.GAME;
 				}
 				if(GAME_Render() == true) retval = 12;
 				break;
@@ -568,9 +568,9 @@ namespace Sub
 			if(GAME_MOTION_Update()==true){
 				CRC.MatchClear();
 				CRC.BaseClear();
-				bool fool = FieldFool();
-				fool &= FieldNewPanel();
-				if(fool==true){
+				bool done = FieldFall();
+				done &= FieldNewPanel();
+				if(done==true){
 					retval=2;
 					if(CRC.Update_Anima()==true) retval = 3;
 				}
@@ -1206,7 +1206,7 @@ namespace Sub
 		}
 		
 		//クリアフラグの立ったパネルを落とす
-		protected static bool FieldFool() {
+		protected static bool FieldFall() {
 			// Returns false while any cleared panel was just hidden this call. Callers keep
 			// animating until a call finds nothing new to hide.
 			bool retval = true;

@@ -36,8 +36,8 @@ namespace SYDAZA.Tests
 
             missions = new SaveMissionCrear2();
             Load(missions.LoadData);
-            Assert.False(missions.ClearFrag(0));
-            Assert.True(missions.ClearFrag(1));
+            Assert.False(missions.ClearFlag(0));
+            Assert.True(missions.ClearFlag(1));
             missions.Clear(4);
             missions.Clear(5);
             missions.SaveData();

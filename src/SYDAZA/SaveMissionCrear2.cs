@@ -12,7 +12,7 @@ namespace SYDAZA
 
         private static String TMP_FILE = "/Documents/missionTMP.bin";
 
-        private const int MISSIOIN_NUM = 5;
+        private const int MISSION_NUM = 5;
 
         private bool[] clear;
         private Rpg.LoadFile load;
@@ -23,12 +23,12 @@ namespace SYDAZA
             : base(SAVE_FILE, TMP_FILE)
         {
 
-            clear = new bool[MISSIOIN_NUM];
+            clear = new bool[MISSION_NUM];
 
             if (!System.IO.File.Exists(SaveMissionCrear2.SAVE_FILE))
             {
                 //作成開始
-                byte[] bs = new byte[MISSIOIN_NUM];
+                byte[] bs = new byte[MISSION_NUM];
 
                 // A new file starts with every mission uncleared.
                 for (int i = 0; i < (bs.GetLength(0)); i++)
@@ -93,7 +93,7 @@ namespace SYDAZA
         /// 指定したミッションをクリアしているかどうか
         /// </summary>
         /// <param name="index">ミッションのインデックス</param>
-        public bool ClearFrag(int index)
+        public bool ClearFlag(int index)
         {
             // No range check: indexes outside 0 to 4 throw.
             return clear[index];
@@ -105,7 +105,7 @@ namespace SYDAZA
         public void SaveData()
         {
             // Always writes 1 or 0, so a file read back gives the same flags.
-            byte[] bs = new byte[MISSIOIN_NUM];
+            byte[] bs = new byte[MISSION_NUM];
 
             for (int index = 0; index < (bs.GetLength(0)); index++)
             {

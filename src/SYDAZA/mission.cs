@@ -243,7 +243,7 @@ namespace SYDAZA
                     else
                     {
                         // This must run before CLEAR_Update zeroes mission. Clear(mission - 1)
-                        // stores missions 1..5 in slots 0..4, the same slots that ClearFrag reads
+                        // stores missions 1..5 in slots 0..4, the same slots that ClearFlag reads
                         // in SELECT_Render. For example, mission 3 writes slot 2.
                         dState = DRAW_STATE.CLEAR;
                         clearData.Clear(mission-1);
@@ -778,17 +778,17 @@ namespace SYDAZA
             menuBUT.DrawBUT(3, 570, 54);
             menuBUT.DrawBUT(4, 700, 54);
 
-            // ClearFrag(0) to ClearFrag(4) are missions 1 to 5. Each mark sits 14 px left of and
+            // ClearFlag(0) to ClearFlag(4) are missions 1 to 5. Each mark sits 14 px left of and
             // 16 px above its column, for example at 166,38 against 180,54.
-            if (clearData.ClearFrag(0))
+            if (clearData.ClearFlag(0))
                 symbol.Draw(166, 38);
-            if (clearData.ClearFrag(1))
+            if (clearData.ClearFlag(1))
                 symbol.Draw(296, 38);
-            if (clearData.ClearFrag(2))
+            if (clearData.ClearFlag(2))
                 symbol.Draw(426, 38);
-            if (clearData.ClearFrag(3))
+            if (clearData.ClearFlag(3))
                 symbol.Draw(556, 38);
-            if (clearData.ClearFrag(4))
+            if (clearData.ClearFlag(4))
                 symbol.Draw(686, 38);
 
             graphics.SwapBuffers();

@@ -80,7 +80,7 @@ namespace Sub
       }
     }
 
-    public bool ClearFrag( int index )
+    public bool ClearFlag( int index )
     {
       return clear[index];
     }

@@ -238,7 +238,7 @@ namespace SYDAZA
                     case GAME_STATE.MISSION://---------ミッションモード---------
                         // The same shared objects are passed by ref, but only the static fields
                         // are the source of them.
-                        using (Mission tutorial = new Mission(ref graphics, ref panel, ref collabo, ref BUT_retry, ref BUT_return, ref BUT_yes, ref BUT_no))
+                        using (Mission mission = new Mission(ref graphics, ref panel, ref collabo, ref BUT_retry, ref BUT_return, ref BUT_yes, ref BUT_no))
                         {
                             bool gameFlag = true;
 
@@ -256,7 +256,7 @@ namespace SYDAZA
 
                                 // Uses the same music code table as the main mode, so both cases
                                 // must change together.
-                                switch (tutorial.Run(ref sePlay))
+                                switch (mission.Run(ref sePlay))
                                 {
                                     case -1://ロード中である
                                         nowLoading.Update();

@@ -24,7 +24,7 @@ namespace SYDAZA
 
     Graphic_rankingBack back;
 
-    SaveHighScore2 scoreDate;
+    SaveHighScore2 scoreData;
 
     Sub.InputTouch touch;
 
@@ -48,7 +48,7 @@ namespace SYDAZA
 
       back = new Graphic_rankingBack();
 
-      scoreDate = new SaveHighScore2();
+      scoreData = new SaveHighScore2();
 
       touch = new Sub.InputTouch();
 
@@ -74,7 +74,7 @@ namespace SYDAZA
           if ( !back.Load( true ) ) break;
           if ( !gra_number.Load( true ) ) break;
 
-          if ( !scoreDate.LoadData() ) break;
+          if ( !scoreData.LoadData() ) break;
 
           dState = DRAW_STATE.MAIN;
           break;
@@ -149,13 +149,13 @@ namespace SYDAZA
       back.Draw();
 
       // Ranks 0 to 6 are drawn left to right along y 76.
-      gra_number.DrawPoint( scoreDate.Score( 0 ), 199, 76 );
-      gra_number.DrawPoint( scoreDate.Score( 1 ), 286, 76 );
-      gra_number.DrawPoint( scoreDate.Score( 2 ), 370, 76 );
-      gra_number.DrawPoint( scoreDate.Score( 3 ), 454, 76 );
-      gra_number.DrawPoint( scoreDate.Score( 4 ), 539, 76 );
-      gra_number.DrawPoint( scoreDate.Score( 5 ), 624, 76 );
-      gra_number.DrawPoint( scoreDate.Score( 6 ), 709, 76 );
+      gra_number.DrawPoint( scoreData.Score( 0 ), 199, 76 );
+      gra_number.DrawPoint( scoreData.Score( 1 ), 286, 76 );
+      gra_number.DrawPoint( scoreData.Score( 2 ), 370, 76 );
+      gra_number.DrawPoint( scoreData.Score( 3 ), 454, 76 );
+      gra_number.DrawPoint( scoreData.Score( 4 ), 539, 76 );
+      gra_number.DrawPoint( scoreData.Score( 5 ), 624, 76 );
+      gra_number.DrawPoint( scoreData.Score( 6 ), 709, 76 );
 
       // Drawn at (830, 454) to match the hit boxes in Update.
       BUT_return.DrawBUT( 830, 454 );
@@ -171,11 +171,11 @@ namespace SYDAZA
     {
       back.Dispose();
       gra_number.Dispose();
-      scoreDate.Dispose();
+      scoreData.Dispose();
 
       back = null;
       gra_number = null;
-      scoreDate = null;
+      scoreData = null;
     }
   }
 }

@@ -23,29 +23,29 @@ namespace Sub
 
 		public void	Update()
 		{
-			System.Collections.Generic.List<TouchData>	touchData1;
-			touchData1 = Touch.GetData( 0 );
+			System.Collections.Generic.List<TouchData>	touchData;
+			touchData = Touch.GetData( 0 );
 			// Only the first touch point is read; extra fingers are ignored. Count rises each
 			// frame while any touch is reported and returns to zero on the first empty frame.
-			if ( 0 < touchData1.Count ) {
+			if ( 0 < touchData.Count ) {
 				// 指を離していない
 				count ++;
 				if (
-					   touchData1[ 0 ].Status == TouchStatus.Down
-					|| touchData1[ 0 ].Status == TouchStatus.Up
-					|| touchData1[ 0 ].Status == TouchStatus.Move
+					   touchData[ 0 ].Status == TouchStatus.Down
+					|| touchData[ 0 ].Status == TouchStatus.Up
+					|| touchData[ 0 ].Status == TouchStatus.Move
 					) {
 				    // Touch coordinates run from -0.5 to 0.5; adding 0.5 and scaling maps them to
 				    // a 960x544 screen, e.g. X 0.0 gives 480.
-				    pos.X = (int)( ( touchData1[ 0 ].X + 0.5f ) * SYDAZA.AppMain.OffscreenWidth );
-				    pos.Y = (int)( ( touchData1[ 0 ].Y + 0.5f ) * SYDAZA.AppMain.OffscreenHeight );
+				    pos.X = (int)( ( touchData[ 0 ].X + 0.5f ) * SYDAZA.AppMain.OffscreenWidth );
+				    pos.Y = (int)( ( touchData[ 0 ].Y + 0.5f ) * SYDAZA.AppMain.OffscreenHeight );
 					// 押したとき
-					if ( touchData1[ 0 ].Status == TouchStatus.Down ) {
+					if ( touchData[ 0 ].Status == TouchStatus.Down ) {
 					    first.X = pos.X;
 					    first.Y = pos.Y;
 					}
 					// 離したとき
-					if ( touchData1[ 0 ].Status == TouchStatus.Up ) {
+					if ( touchData[ 0 ].Status == TouchStatus.Up ) {
 					    last.X = pos.X;
 					    last.Y = pos.Y;
 						// Keeps the hold length at release, since count is cleared the next frame.
